@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 
-using AppUtilities;
 
 namespace DebateTimer
 {

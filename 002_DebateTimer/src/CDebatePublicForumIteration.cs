@@ -1,6 +1,5 @@
 using System;
 
-using AppUtilities;
 using System.Runtime.CompilerServices;
 
 namespace DebateTimer

@@ -3,7 +3,6 @@ using System.IO;
 
 using Xamarin.Forms;
 
-using AppUtilities;
 
 [assembly: ExportFont ("debatetimer.ttf", Alias = "debatetimer.ttf")]
 namespace DebateTimer

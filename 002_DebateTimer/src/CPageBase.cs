@@ -489,8 +489,8 @@ namespace DebateTimer
                     _Callback_timer_ShortClick(myButton);
                     m_timerLastTouched = myButton.Timer;
                 }
-                else if (myClickType == eCDebateTimerButtonClickType.LongReleased
-                    || myClickType == eCDebateTimerButtonClickType.LongLimitReached)
+                else if (myClickType == eCDebateTimerButtonClickType.Long
+                    || myClickType == eCDebateTimerButtonClickType.VeryLong)
                 {
                     if (this.IsLongClickResetting == true)
                     {

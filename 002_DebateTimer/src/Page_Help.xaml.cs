@@ -1,4 +1,3 @@
-using AppUtils;
 using System;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;

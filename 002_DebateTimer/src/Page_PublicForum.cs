@@ -1,4 +1,3 @@
-using AppUtilities;
 using System;
 using System.Linq;
 using Xamarin.Forms;
@@ -97,7 +96,7 @@ namespace DebateTimer
 			button_Reset.Clicked += _Callback_button_Reset_Clicked;
 
 			button_Settings.Source = Utilities.LoadImageFromResoure("settings.png");
-			button_Settings.Clicked += _Callback_button_Settings_Clicked;
+			button_Settings.Clicked += _button_Settings_Clicked;
 
 			// The mute icon uses a tap recognizer and passes null for sender and args. Its handler
 			// must not use either.
@@ -299,17 +298,6 @@ namespace DebateTimer
 			// Through the Toggled handlers, this also rebinds the buttons.
 			switch_Order.IsToggled = false;
 			switch_Position.IsToggled = false;
-		}
-
-		private async void
-			_Callback_button_Settings_Clicked(
-				object sender,
-				EventArgs e
-			)
-		{
-			// The handler is added on every tap of the settings button.
-			App.Callback_PageSettingsEvent += _Callback_pageSettings_Event;
-			await Navigation.PushAsync(new Page_PublicForum_Settings());
 		}
 
 		protected override async void

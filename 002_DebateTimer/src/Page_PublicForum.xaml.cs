@@ -5,12 +5,15 @@ namespace DebateTimer
 {
 	public partial class Page_PublicForum : CPageBase
 	{
-        //This function is where the form gets initialized. Similar to the Form_Load function for windows apps
-		public Page_PublicForum()
-		{
-            //Default init function for every form
-			InitializeComponent();
-		}
+		private StackLayout layout_TeamConfig, layout_Stuff, layout_ForSizing, Construction, Rebuttal, Summary, FinalFocus, PrepTime;
+		private Label label_PositionTeam1, label_PositionTeam2;
+		private Switch switch_Order, switch_Position;
+		private CDebateTimerButton button_Constructive1_Left, button_Constructive1_Right, button_Constructive1_Center,
+			button_Constructive2_Left, button_Constructive2_Right, button_Constructive2_Center,
+			button_Rebuttal_Left, button_Rebuttal_Right, button_Rebuttal_Center,
+			button_FinalFocus_Left, button_FinalFocus_Right, button_Prep_Left, button_Prep_Right;
+		private ImageButton button_Settings, button_CoinFlip, button_Reset;
+		private Image image_AudioMute;
 
 		private void InitializeComponent()
 		{

@@ -60,9 +60,9 @@ namespace DebateTimer
 
     void _DetermineIfSelectedTypeHasChanged(eSpeechType mySpeechType)
     {
-      // None means nothing was selected before, so on the first selection there are no edits to
+      // Unknown means nothing was selected before, so on the first selection there are no edits to
       // preserve.
-      if(m_lastSelectedSpeechType != eSpeechType.None)
+      if(m_lastSelectedSpeechType != eSpeechType.Unknown)
       {
         CSpeechDurations defaultDuration = CSpeechDurations.GetDurations(m_lastSelectedSpeechType);
         CSpeechDurations configured = this.ConfiguredDurations;
@@ -110,7 +110,7 @@ namespace DebateTimer
         foreach (var item in Enum.GetValues(typeof(eSpeechType)))
         {
           eSpeechType speechType = (eSpeechType)item;
-          if (speechType == eSpeechType.None)
+          if (speechType == eSpeechType.Unknown)
             continue;
 
           CSpeechDurations defaultValues = CSpeechDurations.GetDefaultDurations(speechType);

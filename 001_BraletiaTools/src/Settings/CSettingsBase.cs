@@ -175,13 +175,14 @@ namespace Braletia.Tools.Settings
 			return objectPropertySetting;
 		}
 
-		public object this[String key]
+		public dynamic this[String key]
 		{
 			get
 			{
 				CSettingsProperty myPropNameValuePair = m_properties[key];
-				// Converts to the declared type on each read; a missing key makes the lookup
-				// return null, so reading it throws.
+				// Converts to the declared type on each read, and the dynamic result converts on
+				// return to the caller's type; a missing key makes the lookup return null, so
+				// reading it throws.
 				return Convert.ChangeType(myPropNameValuePair.Value, myPropNameValuePair.PropertyType);
 			}
 			set
