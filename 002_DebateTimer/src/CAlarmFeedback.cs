@@ -6,8 +6,8 @@ namespace DebateTimer
   public class CAlarmFeedback : IAlarmFeedback
   {
     /// <summary>
-    /// Clamps the request to the range 0 to 5000 ms before vibrating, so 8000 buzzes for 5000 and
-    /// -200 for 0.
+    /// Clamps the request to the range 0 to 5000 ms before handing it to the platform's vibrator,
+    /// so 8000 buzzes for 5000 and -200 for 0.
     /// </summary>
     public void BuzzDevice ( int myMilliseonds )
     {
@@ -16,7 +16,7 @@ namespace DebateTimer
       else if ( myMilliseonds < 0 )
         myMilliseonds = 0;
 
-      Xamarin.Essentials.Vibration.Vibrate ( myMilliseonds );
+      DependencyService.Get<IAlarmFeedback>().BuzzDevice ( myMilliseonds );
     }
 
     public void KeepScreenOn ()

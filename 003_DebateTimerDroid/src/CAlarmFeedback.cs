@@ -6,6 +6,7 @@ using Android.Content;
 using Android.Media;
 using Android.OS;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DebateTimer.Droid.CAlarmFeedback))]
 namespace DebateTimer.Droid
 {
     // ***************************************************************
@@ -48,16 +49,16 @@ namespace DebateTimer.Droid
             Context myContext = global::Android.App.Application.Context;
 
 
-            // All serves as a "no sound" marker, so types other than the two overtime cases play
-            // nothing.
+            // All serves as a "no sound" marker, so types other than Done (time is up, and the
+            // overtime alarms) and Alarm (the warnings) play nothing.
             RingtoneType myRingtone = RingtoneType.All;
 
             switch (myType)
             {
-                case eTimerNotificationType.ePrepThinkingOvertime:
+                case eTimerNotificationType.Done:
                     myRingtone = RingtoneType.Alarm;
                     break;
-                case eTimerNotificationType.ejudgeScoringOvertime:
+                case eTimerNotificationType.Alarm:
                     myRingtone = RingtoneType.Notification;
                     break;
                 default:

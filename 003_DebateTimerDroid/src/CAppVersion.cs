@@ -4,6 +4,7 @@ using System.Reflection;
 using Android.App;
 using Android.Content.PM;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DebateTimer.Droid.CAppVersion))]
 namespace DebateTimer.Droid
 {
     // ***************************************************************

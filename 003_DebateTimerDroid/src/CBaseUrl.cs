@@ -2,6 +2,7 @@ using System.IO;
 using Android.Content;
 using Android.Graphics;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DebateTimer.Droid.CBaseUrl))]
 namespace DebateTimer.Droid
 {
     public class CBaseUrl : IBaseUrl

@@ -2,6 +2,7 @@ using Android.App;
 using Android.Media;
 using Android.Views;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DebateTimer.Droid.CSound))]
 namespace DebateTimer.Droid
 {
     public class CSound : ISound

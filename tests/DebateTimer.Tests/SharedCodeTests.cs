@@ -27,8 +27,8 @@ namespace DebateTimer.Tests
             };
 
             timer.Start();
-            Thread.Sleep(3500);
-            Assert.InRange(timer.RemainingDuration.TotalSeconds, 8, 10);
+            SpinWait.SpinUntil(() => { lock (events) return alarms.Count > 0; }, 6000);
+            Assert.InRange(timer.RemainingDuration.TotalSeconds, 9, 10);
             Assert.Equal(new[] { "10 seconds remain" }, alarms);
             Assert.Contains(eCTimerEvent.Tick, events);
 

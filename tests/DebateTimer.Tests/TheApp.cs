@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using AndroidStandIn;
+using Xamarin.Forms;
+using Xunit;
+
+namespace DebateTimer.Tests
+{
+    /// <summary>Tests that drive the launched app share it and run one at a time.</summary>
+    [CollectionDefinition("app", DisableParallelization = true)]
+    public class AppCollection { }
+
+    /// <summary>The app, launched once for the test run the way the launcher starts it, with its own data folder.</summary>
+    public static class TheApp
+    {
+        public static Screen Screen
+        {
+            get
+            {
+                if (Launcher.Activity == null)
+                    Environment.SetEnvironmentVariable("STANDIN_DATA_DIR", Path.Combine(Path.GetTempPath(), "debatetimer-tests-" + Guid.NewGuid()));
+                return Launcher.Launch();
+            }
+        }
+
+        /// <summary>Presses back until the main page is on top again.</summary>
+        public static Screen AtHome()
+        {
+            Screen screen = Screen;
+            for (int i = 0; i < 5 && !(screen.TopPage is Page_Main); i++)
+            {
+                if (screen.Alert != null) screen.Answer(screen.Alert.Cancel);
+                screen.Back();
+            }
+            return screen;
+        }
+
+        public static T Find<T>(string myName) { return (T)Screen.Find(myName); }
+    }
+}
