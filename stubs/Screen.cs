@@ -347,7 +347,7 @@ namespace AndroidStandIn
 		{
 			switch (myElement)
 			{
-				case Button button: return _Line(button.Text) + $" [border {_ColorName(button.BorderColor)}]";
+				case Button button: return _Line(button.Text) + (button.BorderColor.IsDefault ? "" : $" [border {_ColorName(button.BorderColor)}]");
 				case ImageButton imageButton: return "image " + _ImageName(imageButton.Source);
 				case Image image: return "image " + _ImageName(image.Source);
 				case Switch toggle: return toggle.IsToggled ? "on" : "off";

@@ -81,10 +81,10 @@ namespace DebateTimer
          Duration_2AR = mySettings.LincolnDouglasDuration_2AR;
          Duration_PrepTime = mySettings.LincolnDouglasDuration_Prep;
          // switches
-         MutuallyExclusiveTimers = mySettings.PublicForum_AreTimersMutuallyExclusive;
-         ShowTeamConfig = mySettings.PublicForum_PublicForum_IsTeamConfigShown;
-         ResetTimerWithLongClick = mySettings.PublicForum_IsTimerResetByLongClick;
-         IsAudioAlertsMuted = mySettings.PublicForum_IsAudioAlertsMuted;
+         MutuallyExclusiveTimers = mySettings.LincolnDouglas_AreTimersMutuallyExclusive;
+         ShowTeamConfig = mySettings.LincolnDouglas_IsTeamConfigShown;
+         ResetTimerWithLongClick = mySettings.LincolnDouglas_IsTimerResetByLongClick;
+         IsAudioAlertsMuted = mySettings.LincolnDouglas_IsAudioAlertsMuted;
       }
 
       private TimeSpan _GetDuraton(string myName)

@@ -106,8 +106,9 @@ namespace Braletia.Tools.Settings
 					continue;
 
 				// false defers writing until the single Save below, instead of one write per
-				// missing default.
-				GetValueOrCreateDefault(elem, false);
+				// missing default. A copy is stored, so changing a setting leaves the defaults as
+				// they were.
+				GetValueOrCreateDefault(elem.Clone(), false);
 
 			}
 
