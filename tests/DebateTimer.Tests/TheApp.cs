@@ -36,5 +36,30 @@ namespace DebateTimer.Tests
         }
 
         public static T Find<T>(string myName) { return (T)Screen.Find(myName); }
+
+        public static CTimer Timer(string myButtonName) { return Find<CDebateTimerButton>(myButtonName).Timer; }
+
+        /// <summary>Lets time pass until the condition holds (at most the given seconds).</summary>
+        public static bool WaitFor(Func<bool> myCondition, double mySeconds)
+        {
+            for (double waited = 0; waited < mySeconds; waited += 0.25)
+            {
+                if (myCondition()) return true;
+                Screen.Wait(0.25);
+            }
+            return myCondition();
+        }
+
+        /// <summary>Device lines printed since the given count.</summary>
+        public static string[] DeviceSince(int myCount) { return Screen.DeviceLog[myCount..]; }
+
+        /// <summary>Sets a duration picker through the duration picker page.</summary>
+        public static void PickDuration(string myPicker, int myMinutes, int mySeconds)
+        {
+            Screen.Tap(myPicker);
+            Screen.Pick("listview_Min", myMinutes + " min");
+            Screen.Pick("listview_Sec", mySeconds + " sec");
+            Screen.Tap("button_Ok");
+        }
     }
 }
