@@ -238,14 +238,17 @@ namespace AndroidStandIn
 
 		public void Invoke(Action myAction) { Invoke(() => { myAction(); return 0; }); }
 
-		/// <summary>Waits until the UI thread has had nothing to do for a short while (at most 5 s).</summary>
-		public void Settle(int myQuietMilliseconds = 150)
+		/// <summary>
+		/// Waits until the UI thread has had nothing to do for a short while and no work waits in the
+		/// thread pool, where the app hands work on to the UI thread (at most 5 s).
+		/// </summary>
+		public void Settle(int myQuietMilliseconds = 200)
 		{
 			DateTime end = DateTime.UtcNow.AddSeconds(5);
 			while (DateTime.UtcNow < end)
 			{
 				Thread.Sleep(20);
-				if (m_queue.Count == 0 && m_busy == 0 && DateTime.UtcNow.Ticks - Interlocked.Read(ref m_lastWorkTicks) > myQuietMilliseconds * TimeSpan.TicksPerMillisecond)
+				if (m_queue.Count == 0 && m_busy == 0 && ThreadPool.PendingWorkItemCount == 0 && DateTime.UtcNow.Ticks - Interlocked.Read(ref m_lastWorkTicks) > myQuietMilliseconds * TimeSpan.TicksPerMillisecond)
 					return;
 			}
 		}

@@ -218,7 +218,7 @@ namespace AndroidStandIn
 				var source = new UrlWebViewSource { Url = myUrl };
 				var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, myUrl);
 				web.SendNavigating(navigating);
-				if (navigating.Cancel) return;
+				if (navigating.Cancel) { Console.WriteLine($"[host] the web view did not follow {myUrl}: cancelled"); return; }
 				m_webLoaded[web] = myUrl;
 				web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, myUrl, WebNavigationResult.Success));
 			});
@@ -355,8 +355,9 @@ namespace AndroidStandIn
 				case Picker picker: return picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "(nothing picked)";
 				case ListView list: return "selected " + (list.SelectedItem?.ToString() ?? "(none)");
 				case WebView web:
-					if (web.Source is HtmlWebViewSource html) return "html " + _Line(html.Html);
-					return "url " + (_WebUrl(web) ?? (web.Source as UrlWebViewSource)?.Url);
+					string height = web.HeightRequest >= 0 ? $" [height {web.HeightRequest}]" : "";
+					if (_WebUrl(web) == null && web.Source is HtmlWebViewSource html) return "html " + _Line(html.Html) + height;
+					return "url " + (_WebUrl(web) ?? (web.Source as UrlWebViewSource)?.Url) + height;
 				case ActivityIndicator spinner: return spinner.IsRunning ? "running" : "stopped";
 				case Label label: return _Line(label.Text) + (label.TextColor.IsDefault ? "" : $" [colour {_ColorName(label.TextColor)}]");
 				default: return "";

@@ -21,6 +21,7 @@ namespace Braletia.Tools
 		[MethodImpl(MethodImplOptions.AggressiveInlining)]
 		public static void DebugLog(string Message)
 		{
+			System.Diagnostics.Debug.WriteLine(Message);
 		}
 
 		/// <summary>

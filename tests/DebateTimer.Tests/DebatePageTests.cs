@@ -15,10 +15,7 @@ namespace DebateTimer.Tests
     {
         static Screen OpenPublicForum()
         {
-            Screen screen = TheApp.AtHome();
-            screen.Tap("button_PublicForum");
-            Assert.IsType<Page_PublicForum>(screen.TopPage);
-            return screen;
+            return TheApp.Open<Page_PublicForum>("button_PublicForum");
         }
 
         [Fact]
@@ -199,7 +196,7 @@ namespace DebateTimer.Tests
         }
 
         /// <summary>Starts the app again in its own process on the same data folder and types the commands.</summary>
-        static string Restart(params string[] myCommands)
+        internal static string Restart(params string[] myCommands)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "DebateTimer.Droid.dll"))
             { RedirectStandardInput = true, RedirectStandardOutput = true };
@@ -216,8 +213,7 @@ namespace DebateTimer.Tests
         [Fact]
         public void Lincoln_douglas_timers_and_its_own_settings()
         {
-            Screen screen = TheApp.AtHome();
-            screen.Tap("button_LincolnDouglas");
+            Screen screen = TheApp.Open<Page_LincolnDouglas>("button_LincolnDouglas");
             Assert.Equal(9, Looper.Main.Invoke(() => ((IElementController)screen.TopPage).Descendants().OfType<CDebateTimerButton>().Count(x => x.Timer != null)));
             CTimer ac = TheApp.Timer("button_ConstructiveAff_Left"), nr = TheApp.Timer("button_Rebuttal_Right");
             screen.Tap("button_ConstructiveAff_Left");
@@ -257,10 +253,9 @@ namespace DebateTimer.Tests
         {
             Screen screen = OpenPublicForum();
             screen.Tap("button_Constructive1_Left");
-            screen.Wait(1.2);
             screen.Back();
-            Assert.Matches(@"^1st Constructive \| Affirmative \(1AC\) \| \[ 0[34]:\d\d \] \|  \[colour Black\]$", screen.State("label_TimerPublicForm"));
-            screen.Tap("button_PublicForum");
+            Assert.True(TheApp.WaitFor(() => Regex.IsMatch(screen.State("label_TimerPublicForm"), @"^1st Constructive \| Affirmative \(1AC\) \| \[ 03:5\d \] \|  \[colour Black\]$"), 3));
+            screen = TheApp.Open<Page_PublicForum>("button_PublicForum");
             screen.Hold("button_Constructive1_Left", 1);
         }
 
@@ -270,8 +265,7 @@ namespace DebateTimer.Tests
             Screen screen = OpenPublicForum();
             Assert.StartsWith("Crossfire (CX) |", screen.State("button_Rebuttal_Center"));
             Assert.StartsWith("Affirmative (1AR) |", screen.State("button_Rebuttal_Left"));
-            screen.Back();
-            screen.Tap("button_LincolnDouglas");
+            screen = TheApp.Open<Page_LincolnDouglas>("button_LincolnDouglas");
             Assert.StartsWith("2 Aff (2AR) |", screen.State("button_Rebuttal_Center"));
             Assert.StartsWith("Cross (CX) |", screen.State("button_ConstructiveAff_Right"));
         }

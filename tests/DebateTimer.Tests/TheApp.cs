@@ -4,6 +4,9 @@ using AndroidStandIn;
 using Xamarin.Forms;
 using Xunit;
 
+// The launched app's timers run in real time: other tests running beside them would slow them down.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DebateTimer.Tests
 {
     /// <summary>Tests that drive the launched app share it and run one at a time.</summary>
@@ -36,6 +39,15 @@ namespace DebateTimer.Tests
         }
 
         public static T Find<T>(string myName) { return (T)Screen.Find(myName); }
+
+        /// <summary>From the main page, taps the button and waits for its page to come on top.</summary>
+        public static Screen Open<TPage>(string myButton) where TPage : Page
+        {
+            Screen screen = AtHome();
+            screen.Tap(myButton);
+            Assert.True(WaitFor(() => screen.TopPage is TPage, 3), myButton + " did not open " + typeof(TPage).Name);
+            return screen;
+        }
 
         public static CTimer Timer(string myButtonName) { return Find<CDebateTimerButton>(myButtonName).Timer; }
 
