@@ -355,9 +355,9 @@ namespace AndroidStandIn
 				case Picker picker: return picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "(nothing picked)";
 				case ListView list: return "selected " + (list.SelectedItem?.ToString() ?? "(none)");
 				case WebView web:
-					string height = web.HeightRequest >= 0 ? $" [height {web.HeightRequest}]" : "";
-					if (_WebUrl(web) == null && web.Source is HtmlWebViewSource html) return "html " + _Line(html.Html) + height;
-					return "url " + (_WebUrl(web) ?? (web.Source as UrlWebViewSource)?.Url) + height;
+					string height = web.HeightRequest >= 0 ? $"[height {web.HeightRequest}] " : "";
+					if (_WebUrl(web) == null && web.Source is HtmlWebViewSource html) return height + "html " + _Line(html.Html);
+					return height + "url " + (_WebUrl(web) ?? (web.Source as UrlWebViewSource)?.Url);
 				case ActivityIndicator spinner: return spinner.IsRunning ? "running" : "stopped";
 				case Label label: return _Line(label.Text) + (label.TextColor.IsDefault ? "" : $" [colour {_ColorName(label.TextColor)}]");
 				default: return "";

@@ -27,13 +27,13 @@ namespace DebateTimer.Tests
         }
 
         [Fact]
-        public void Settings_are_saved_to_a_configuration_file_and_read_back_by_a_fresh_instance()
+        public async System.Threading.Tasks.Task Settings_are_saved_to_a_configuration_file_and_read_back_by_a_fresh_instance()
         {
             string path = NewConfig();
             var settings = new CFileSettings(path);
             Assert.Equal(3, (int)settings["Count"]);
             settings["Count"] = 8;
-            Assert.True(settings.Save().Result);
+            Assert.True(await settings.Save());
 
             var reread = new CFileSettings(path);
             Assert.Equal(8, (int)reread["Count"]);

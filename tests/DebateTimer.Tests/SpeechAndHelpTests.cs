@@ -122,7 +122,7 @@ namespace DebateTimer.Tests
             Assert.Equal(480, TheApp.Find<WebView>("webview_Help").HeightRequest);
             screen.Navigate("webview_Help", "myapp://loadingcomplete");
             screen.Navigate("webview_Help", "https://www.speechanddebate.org/about/");
-            Assert.StartsWith("html ", screen.State("webview_Help"));
+            Assert.StartsWith("[height 480] html ", screen.State("webview_Help"));
         }
 
         [Fact]
