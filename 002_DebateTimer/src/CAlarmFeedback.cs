@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 
-
 namespace DebateTimer
 {
   public class CAlarmFeedback : IAlarmFeedback

@@ -1,6 +1,5 @@
 using System;
 
-
 namespace DebateTimer
 {
   /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 
 using Xamarin.Forms;
 
-
 [assembly: ExportFont ("debatetimer.ttf", Alias = "debatetimer.ttf")]
 namespace DebateTimer
 {

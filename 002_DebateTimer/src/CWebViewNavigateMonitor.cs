@@ -2,7 +2,6 @@ using System;
 using System.Text.RegularExpressions;
 using Xamarin.Forms;
 
-
 namespace DebateTimer
 {
 	// -----------------------------------------------
