@@ -22,11 +22,10 @@ namespace Android.App
 	public class Activity : Android.Content.Context
 	{
 		public Android.Views.Window Window { get; } = new Android.Views.Window();
-		public int ThemeResId { get; private set; }
 		private readonly Android.Views.View m_contentView = new Android.Views.View();
 
 		public bool RequestWindowFeature(Android.Views.WindowFeatures myFeature) { return true; }
-		public void SetTheme(int myResId) { ThemeResId = myResId; }
+		public void SetTheme(int myResId) { }
 		protected virtual void OnCreate(Android.OS.Bundle mySavedInstanceState) { }
 		internal void PerformCreate(Android.OS.Bundle myBundle) { OnCreate(myBundle); }
 

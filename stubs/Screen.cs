@@ -230,16 +230,14 @@ namespace AndroidStandIn
 			Looper.Main.Invoke(() =>
 			{
 				var modals = m_app.MainPage.Navigation.ModalStack;
-				bool handled = modals.Count > 0 ? _BackModal(modals.Last()) : m_app.MainPage.SendBackButtonPressed();
-				if (!handled) Console.WriteLine("[host] back on the first page: the activity closes");
+				if (modals.Count > 0)
+				{
+					if (!modals.Last().SendBackButtonPressed()) modals.Last().Navigation.PopModalAsync();
+				}
+				else if (!m_app.MainPage.SendBackButtonPressed())
+					Console.WriteLine("[host] back on the first page: the activity closes");
 			});
 			Looper.Main.Settle();
-		}
-
-		bool _BackModal(Page myModal)
-		{
-			if (!myModal.SendBackButtonPressed()) myModal.Navigation.PopModalAsync();
-			return true;
 		}
 
 		/// <summary>Time passes with the UI thread running.</summary>
