@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using Braletia.Tools.Settings;
 using Xunit;
 
@@ -15,7 +18,23 @@ namespace DebateTimer.Tests
                 new CSettingsProperty("Pause", typeof(TimeSpan), 90000)
             });
 
-            public CFileSettings(string myPath) : base(new CSettingsPropertiesSource(myPath, "appSettings"), s_defaults) { }
+            public CFileSettings(string myPath) : base(new CSettingsPropertiesSource(myPath), s_defaults) { }
+            public CFileSettings(ICSettingsPropertiesSource mySource) : base(mySource, s_defaults) { }
+        }
+
+        /// <summary>A source whose load finishes only when the test lets it.</summary>
+        class CLateSource : ICSettingsPropertiesSource
+        {
+            public readonly Dictionary<string, string> Stored = new Dictionary<string, string>();
+            public readonly TaskCompletionSource<bool> Loaded = new TaskCompletionSource<bool>();
+            public string this[string myKey] { get => Stored.GetValueOrDefault(myKey); set => Stored[myKey] = value; }
+            public int Count => Stored.Count;
+            public IEnumerable<string> Keys => Stored.Keys.ToList();
+            public string FilePath => null;
+            public void Remove(string myKey) { Stored.Remove(myKey); }
+            public Task Load() { return Loaded.Task; }
+            public Task Save() { return Task.CompletedTask; }
+            public Task SaveAs(string myPath) { return Task.CompletedTask; }
         }
 
         static string NewConfig(string myAppSettings = null)
@@ -27,7 +46,7 @@ namespace DebateTimer.Tests
         }
 
         [Fact]
-        public async System.Threading.Tasks.Task Settings_are_saved_to_a_configuration_file_and_read_back_by_a_fresh_instance()
+        public async Task Settings_are_saved_to_a_configuration_file_and_read_back_by_a_fresh_instance()
         {
             string path = NewConfig();
             var settings = new CFileSettings(path);
@@ -38,6 +57,18 @@ namespace DebateTimer.Tests
             var reread = new CFileSettings(path);
             Assert.Equal(8, (int)reread["Count"]);
             Assert.Equal(TimeSpan.FromSeconds(90), (TimeSpan)reread["Pause"]);
+        }
+
+        [Fact]
+        public async Task Values_that_a_source_loads_late_are_kept_and_the_defaults_fill_in_the_rest()
+        {
+            var source = new CLateSource();
+            source["Count"] = "7";
+            var settings = await Task.Run(() => new CFileSettings(source));
+            source.Loaded.SetResult(true);
+            Assert.Equal(7, (int)settings["Count"]);
+            Assert.Equal("7", source["Count"]);
+            Assert.Equal("00:01:30", source["Pause"]);
         }
 
         [Fact]

@@ -64,8 +64,10 @@ namespace DebateTimer.Tests
         {
             Assert.Equal(new TimeSpan(0, 4, 0), new CSettingsProperty("a", typeof(TimeSpan), "00:04:00").Value);
             Assert.Equal(TimeSpan.FromMilliseconds(240000), new CSettingsProperty("c", typeof(TimeSpan), 240000).Value);
+            Assert.Equal(TimeSpan.FromMilliseconds(1500), new CSettingsProperty("b", typeof(TimeSpan), "1500").Value);
             Assert.Equal(eSpeechType.Poetry, new CSettingsProperty("d", typeof(eSpeechType), "Poetry").Value);
             Assert.Null(new CSettingsProperty("e", typeof(eSpeechType), "poetry").Value);
+            Assert.Null(new CSettingsProperty("g", typeof(System.Net.IPAddress), "no address").Clone().Value);
             Assert.Equal("00:04:00", new CSettingsProperty("f", typeof(TimeSpan), 240000).SerializeValue());
         }
     }

@@ -90,10 +90,20 @@ namespace Braletia.Tools.Settings
 			this.IsDirty = myIsDirty;
 		}
 
-		private void _Init()
+		private async Task _Init()
 		{
-			// Load original values, properties, or default ones
-			Load();
+			// Load original values, properties, or default ones. Awaited, so the defaults below are
+			// added only once the loaded values are in; with a source that loads asynchronously the
+			// constructor returns before that.
+			try
+			{
+				await Load();
+			}
+			catch (System.Exception)
+			{
+				// A stored value that can't be read as its default's type ends the load there; the
+				// defaults below fill in what wasn't loaded.
+			}
 
 			// Cleared after Load so the loaded values don't count as changes; missing defaults
 			// added below are not marked dirty either.
@@ -190,6 +200,7 @@ namespace Braletia.Tools.Settings
 			{
 				// The value is stored as given, with no conversion to PropertyType.
 				m_properties[key].Value = value;
+				IsDirty = true;
 			}
 		}
 
@@ -305,6 +316,10 @@ namespace Braletia.Tools.Settings
 
 		private void _PutSetting(CSettingsProperty property)
 		{
+			// Without a source the settings live in memory only.
+			if (m_settingsSource == null)
+				return;
+
 			// Removed first so the new value replaces the old entry instead of being added to it.
 			m_settingsSource.Remove(property.Name);
 			m_settingsSource[property.Name] = property.SerializeValue();

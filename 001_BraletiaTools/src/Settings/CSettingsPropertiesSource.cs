@@ -23,11 +23,11 @@ namespace Braletia.Tools.Settings
 			_Init(_DEFAULT_STRING_CONFIGURATION_SECTION_NAME_APP_SETTINGS);
 		}
 
-		public CSettingsPropertiesSource(string mySettingsSectionName)
+		/// <summary>
+		/// A single argument is the configuration file's path; its appSettings section is used.
+		/// </summary>
+		public CSettingsPropertiesSource(string myFilePath) : this(myFilePath, _DEFAULT_STRING_CONFIGURATION_SECTION_NAME_APP_SETTINGS)
 		{
-			m_config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-			m_appSettings = m_config.AppSettings;
-			_Init(mySettingsSectionName);
 		}
 
 		public CSettingsPropertiesSource(string myFilePath, string mySettingsSectionName = "appSettings") 

@@ -32,9 +32,9 @@ namespace Braletia.Tools.Settings
 					{
 						case "System.String":
 							System.TimeSpan timespanValue;
-							// Text that isn't a TimeSpan is read as milliseconds, e.g. "1500"
-							// gives 1.5 seconds.
-							if (System.TimeSpan.TryParse((string)objectValue, out timespanValue))
+							// A whole number is read as milliseconds, e.g. "1500" gives 1.5 seconds,
+							// and other text as a TimeSpan such as "00:04:00".
+							if (!Int32.TryParse((string)objectValue, out _) && System.TimeSpan.TryParse((string)objectValue, out timespanValue))
 								this.m_Value = timespanValue;
 							else
 								this.m_Value = new TimeSpan(0, 0, 0, 0, Convert.ToInt32(objectValue));
@@ -79,7 +79,9 @@ namespace Braletia.Tools.Settings
 
 		public CSettingsProperty Clone()
 		{
-			CSettingsProperty clone = new CSettingsProperty(Name, PropertyType, Value);
+			// A null Value (an unparsable address, an unknown enum name) is copied as it is, since
+			// the constructor can't convert null.
+			CSettingsProperty clone = (Value != null) ? new CSettingsProperty(Name, PropertyType, Value) : new CSettingsProperty() { Name = Name, PropertyType = PropertyType };
 
 			return clone;
 		}
