@@ -91,9 +91,9 @@ namespace DebateTimer
 
                 // CONFIGURE GLOBAL RESOURCES (ACCESSIBLE BY ALL PAGES)
                 CGlobalAppResources.NavigationRoot = Navigation;
-                // MUST BE SET WITH NAVIGATION, SINCE A LATER ONSTART RESTORES THIS PAGE ONCE
-                // NAVIGATION IS NON-NULL.
-                CGlobalAppResources.MainPage = pageMain;
+                // MUST BE SET WITH NAVIGATION, SINCE A LATER ONSTART RESTORES THIS NAVIGATION PAGE
+                // ONCE NAVIGATION IS NON-NULL.
+                CGlobalAppResources.MainPage = navMain;
             }
             // RELOAD PREVIOUSLY LOADED ROOT APPLICATION
             else

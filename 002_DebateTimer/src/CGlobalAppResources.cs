@@ -20,17 +20,23 @@ namespace DebateTimer
     public static System.Threading.Tasks.Task<object> RunOnUIThread ( System.Func<object,System.Threading.Tasks.Task<object>> myFunction, object myObject )
     {
       // The returned task completes only after myFunction has run on a pool thread started from
-      // the UI thread; if myFunction throws, SetResult is never reached and the task never
-      // completes.
+      // the UI thread; if myFunction throws, the task faults with its exception.
       System.Threading.Tasks.TaskCompletionSource<object> tcs = new System.Threading.Tasks.TaskCompletionSource<object>();
       Device.BeginInvokeOnMainThread ( async () =>
       {
-        object something = await System.Threading.Tasks.Task.Run ( async () =>
-         {
-           object test = await myFunction ( myObject );
-           return test;
-         } );
-        tcs.SetResult ( something );
+        try
+        {
+          object something = await System.Threading.Tasks.Task.Run ( async () =>
+           {
+             object test = await myFunction ( myObject );
+             return test;
+           } );
+          tcs.SetResult ( something );
+        }
+        catch ( System.Exception ex )
+        {
+          tcs.SetException ( ex );
+        }
       } );
 
       return tcs.Task;

@@ -62,7 +62,7 @@ namespace DebateTimer
       if ( null != Tick )
       {
         CMasterClockEventArgs args = new CMasterClockEventArgs ( dateNew, m_datePrevious );
-        Tick ( this, args );
+        Tick?.Invoke ( this, args );
       }
 
       // Updated even when no handler is attached, so the first Delta after subscribing covers one

@@ -266,7 +266,7 @@ namespace DebateTimer
 
                     // Smart Time Formatting:
                     if(Math.Abs(myTimer.RemainingDuration.TotalDays) >= 1)
-                        myFormat = @"dd hh\:mm\:ss";
+                        myFormat = @"dd\ hh\:mm\:ss";
                     else if(Math.Abs(myTimer.RemainingDuration.TotalHours) >= 1)
                         myFormat = @"hh\:mm\:ss";
                     else

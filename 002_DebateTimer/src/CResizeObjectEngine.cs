@@ -50,8 +50,9 @@ namespace DebateTimer
       {
         CDebateTimerButton debateButton = (CDebateTimerButton) myTimer.Context;
 
-        // Width -1 means the button has not been laid out yet; the name is then taken to fit.
-        if ( debateButton.Width > -1 )
+        // Width -1 means the button has not been laid out yet, and a page without the sizing
+        // layout has no sizing button; the name is then taken to fit.
+        if ( debateButton.Width > -1 && null != m_timerButtonForSizing )
         {
           double heightBeforeText = 0;
 

@@ -210,11 +210,14 @@ namespace DebateTimer
         }
 
         /// <summary>
-        /// As with the speech timer, alarms are added only for times strictly below the duration.
-        /// Example: a 10 s prep gets only the "Done" alarm, and a zero prep gets none.
+        /// As with the speech timer, alarms are cleared first and added only for times strictly
+        /// below the duration. Example: a 10 s prep gets only the "Done" alarm, and a zero prep
+        /// gets none.
         /// </summary>
         private void _ConfigurePrepTimer(CTimer myTimer)
         {
+            myTimer.Alarms.Clear();
+
             System.TimeSpan span = new System.TimeSpan(0, 0, 10);
             if (0 > span.CompareTo(myTimer.Duration))
             {   myTimer.Alarms.Add(new CTimerAlarm("10 seconds remain",   span, eTimerNotificationType.Alarm, null));
@@ -332,6 +335,7 @@ namespace DebateTimer
         private System.TimeSpan m_timespanRemaining;
         private int m_lastSeconds;
         private CTimerAlarmCollection m_alarmCollection = new CTimerAlarmCollection();
+        private readonly object m_lockCountdown = new object();
 
         public string Name { get; private set; } = "";
         public string Category { get; private set; } = "";
@@ -479,14 +483,17 @@ namespace DebateTimer
         private void _ResetState(System.TimeSpan myDuration)
         {
             myDuration = App.EnsureTimerDurationWithinLimits(myDuration);
-            m_timespanRemaining = m_timespanDuration = myDuration;
-            m_lastSeconds = (int) m_timespanDuration.TotalSeconds;
-            this.State = eCTimerState.NotStarted;
-            this.IsDone = false;
-            this.LatestAlarm = null;
-            // Triggered flags are cleared but the alarms themselves are kept, so the same alarm
-            // set fires again on the next run.
-            this.Alarms.Reset();
+            lock (m_lockCountdown)
+            {
+                m_timespanRemaining = m_timespanDuration = myDuration;
+                m_lastSeconds = (int) m_timespanDuration.TotalSeconds;
+                this.State = eCTimerState.NotStarted;
+                this.IsDone = false;
+                this.LatestAlarm = null;
+                // Triggered flags are cleared but the alarms themselves are kept, so the same alarm
+                // set fires again on the next run.
+                this.Alarms.Reset();
+            }
         }
 
         public override string ToString()
@@ -509,32 +516,36 @@ namespace DebateTimer
             // the caller's thread. Handlers that touch the UI have to marshal back themselves.
             await Task.Run(() =>
             {
-                System.TimeSpan timeSpanDelta = e.Delta;
-                m_timespanRemaining = m_timespanRemaining.Subtract(timeSpanDelta);
-                // Tick and alarm events fire only when the whole-second count drops, not on every
-                // clock tick. The cast truncates toward zero. Example: going from 10.2 s to 9.9 s
-                // moves m_lastSeconds from 10 to 9 and fires once, while 9.9 s to 9.4 s fires
-                // nothing. Because of truncation, anything from just under 1 s down to just above
-                // -1 s counts as 0.
-                if (m_lastSeconds > (int)m_timespanRemaining.TotalSeconds)
+                // One tick at a time, and never during a reset, changes the countdown.
+                lock (m_lockCountdown)
                 {
-                    m_lastSeconds = (int)m_timespanRemaining.TotalSeconds;
-                    // This marks the timer done once the whole seconds left are zero or below. It
-                    // stays true through overtime until _ResetState clears it.
-                    if (0 <= 0.CompareTo((int)m_timespanRemaining.TotalSeconds))
-                        this.IsDone = true;
-                    this._FireEvent(eCTimerEvent.Tick, this.RemainingDuration, null);
-                    CTimerAlarm[] alarms = m_alarmCollection.IsAlarmTriggeredByTime(m_timespanRemaining);
-                    if (alarms != null && 0 < alarms.Length)
+                    System.TimeSpan timeSpanDelta = e.Delta;
+                    m_timespanRemaining = m_timespanRemaining.Subtract(timeSpanDelta);
+                    // Tick and alarm events fire only when the whole-second count drops, not on every
+                    // clock tick. The cast truncates toward zero. Example: going from 10.2 s to 9.9 s
+                    // moves m_lastSeconds from 10 to 9 and fires once, while 9.9 s to 9.4 s fires
+                    // nothing. Because of truncation, anything from just under 1 s down to just above
+                    // -1 s counts as 0.
+                    if (m_lastSeconds > (int)m_timespanRemaining.TotalSeconds)
                     {
-                        // Alarms come out of a dictionary in no set order, so they are sorted here
-                        // by alarm time, largest first. The last entry is then the one with the
-                        // smallest time, the point the countdown reached most recently, and it
-                        // becomes LatestAlarm. Example: if one large step crosses both 15 s and 10
-                        // s, the 10 s alarm is the latest.
-                        alarms = alarms.OrderByDescending(x => x.AlarmTime).ToArray();
-                        this.LatestAlarm = alarms[alarms.Length - 1];
-                        this._FireEvent(eCTimerEvent.Alarm, this.RemainingDuration, alarms);
+                        m_lastSeconds = (int)m_timespanRemaining.TotalSeconds;
+                        // This marks the timer done once the whole seconds left are zero or below. It
+                        // stays true through overtime until _ResetState clears it.
+                        if (0 <= 0.CompareTo((int)m_timespanRemaining.TotalSeconds))
+                            this.IsDone = true;
+                        this._FireEvent(eCTimerEvent.Tick, this.RemainingDuration, null);
+                        CTimerAlarm[] alarms = m_alarmCollection.IsAlarmTriggeredByTime(m_timespanRemaining);
+                        if (alarms != null && 0 < alarms.Length)
+                        {
+                            // Alarms come out of a dictionary in no set order, so they are sorted here
+                            // by alarm time, largest first. The last entry is then the one with the
+                            // smallest time, the point the countdown reached most recently, and it
+                            // becomes LatestAlarm. Example: if one large step crosses both 15 s and 10
+                            // s, the 10 s alarm is the latest.
+                            alarms = alarms.OrderByDescending(x => x.AlarmTime).ToArray();
+                            this.LatestAlarm = alarms[alarms.Length - 1];
+                            this._FireEvent(eCTimerEvent.Alarm, this.RemainingDuration, alarms);
+                        }
                     }
                 }
             });
@@ -645,9 +656,10 @@ namespace DebateTimer
             bool pass = false;
             if (myAlarm != null)
             {
-                // Names are the keys, compared without regard to case. Adding a second alarm whose
-                // name matches an existing one leaves the first in place and returns false.
-                string key = myAlarm.Name.ToUpper();
+                // Names are the keys, compared without regard to case; a silent alarm with a blank
+                // name is keyed by its time, so each one is kept. Adding a second alarm whose key
+                // matches an existing one leaves the first in place and returns false.
+                string key = string.IsNullOrWhiteSpace(myAlarm.Name) ? myAlarm.AlarmTime.ToString() : myAlarm.Name.ToUpper();
                 if (!m_dictAlarm.ContainsKey(key))
                 {   m_dictAlarm[key] = myAlarm;
                     pass = true;
@@ -661,7 +673,7 @@ namespace DebateTimer
             bool pass = false;
             if (myAlarm != null)
             {
-                string key = myAlarm.Name.ToUpper();
+                string key = string.IsNullOrWhiteSpace(myAlarm.Name) ? myAlarm.AlarmTime.ToString() : myAlarm.Name.ToUpper();
                 if (m_dictAlarm.ContainsKey(key))
                 {   pass = m_dictAlarm.Remove(key);
                 }

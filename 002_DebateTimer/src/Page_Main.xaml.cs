@@ -225,7 +225,7 @@ namespace DebateTimer
                         // keeps the format wide enough for an overrun, since the remaining time
                         // goes negative then.
                         string lsFormat = 1d <= Math.Abs(myTimer.RemainingDuration.TotalDays)
-                            ? @"dd hh\:mm\:ss"
+                            ? @"dd\ hh\:mm\:ss"
                             : 1d <= Math.Abs(myTimer.RemainingDuration.TotalHours)
                                 ? @"hh\:mm\:ss"
                                 : @"mm\:ss";

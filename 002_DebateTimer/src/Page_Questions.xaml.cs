@@ -1,5 +1,3 @@
-using System.Threading;
-
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -29,10 +27,9 @@ namespace DebateTimer
 			
 			_ShowActivity(true);
 
-			// Source is assigned from a thread-pool thread, so the handlers are attached and the
-			// spinner is queued before loading can start. Navigating may then fire off the UI
-			// thread, which is why _ShowActivity marshals.
-			ThreadPool.QueueUserWorkItem((object foo) =>
+			// Source is assigned on the UI thread after the spinner, which is queued first, so the
+			// handlers are attached and the spinner shows before loading can start.
+			CGlobalAppResources.RunOnUIThread(() =>
 			{
 				webview_Questions.Source = myInformationUrl;
 			});

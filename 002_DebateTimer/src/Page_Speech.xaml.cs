@@ -184,7 +184,6 @@ namespace DebateTimer
 			// Calculate the height of the layout_SpeechArea:
 			layout_SpeechArea.HeightRequest = layout_SpeechPicker.Height + layout_SpeechPicker.Padding.Top + layout_SpeechPicker.Padding.Bottom
 				+ layout_SpeechDurations.Height + layout_SpeechDurations.Padding.Bottom + layout_SpeechDurations.Padding.Top
-				+ layout_SpeechDurations.Padding.Bottom + layout_SpeechDurations.Padding.Top
 				+ image_HandGestures.HeightRequest + 25;
 		}
 
