@@ -1,4 +1,4 @@
-// STAND-IN for the Android API (Mono.Android) that 003_DebateTimerDroid calls: called members only.
+// STAND-IN for the Android API (Mono.Android) that DebateTimer.Droid calls: called members only.
 // No Android SDK, device or emulator exists on this machine; the devices (vibrator, ringtone,
 // click sound, screen) print what they do, one line each, through AndroidStandIn.Screen.Device.
 using System;

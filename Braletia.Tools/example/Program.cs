@@ -31,7 +31,7 @@ namespace Braletia.Tools.Example
 
 	public static class Program
 	{
-		/// <summary>Usage: dotnet run --project 001_BraletiaTools/example [CONFIG FILE]</summary>
+		/// <summary>Usage: dotnet run --project Braletia.Tools/example [CONFIG FILE]</summary>
 		public static async Task Main(string[] args)
 		{
 			// Debug output goes to the trace listeners; this one writes it to the console.
