@@ -23,7 +23,7 @@ namespace DebateTimer
 
 
 
-   #region class: CPageSettings
+   #region class: ePageSettingsEvent
 
    public enum ePageSettingsEvent
    {
