@@ -257,22 +257,6 @@ namespace DebateTimer
         }
 
         /// <summary>
-        /// Reads and writes the same key as LincolnDouglas_IsTeamConfigShown, so both properties
-        /// always see one shared value.
-        /// </summary>
-        public bool LincolnDouglas_LincolnDouglas_IsTeamConfigShown
-        {
-            get
-            {
-                return this[_DEFAULT_STRING_SETTINGS_NAME_LD_SHOW_TEAM_CONFIG];
-            }
-            set
-            {
-                this[_DEFAULT_STRING_SETTINGS_NAME_LD_SHOW_TEAM_CONFIG] = value;
-            }
-        }
-
-        /// <summary>
         /// When true, which is the default, the Lincoln-Douglas timers are meant to run one at a
         /// time.
         /// </summary>
@@ -289,8 +273,7 @@ namespace DebateTimer
         }
 
         /// <summary>
-        /// Shares its key with LincolnDouglas_LincolnDouglas_IsTeamConfigShown; a change made
-        /// through either property shows up in both.
+        /// Team display flag for Lincoln-Douglas; the default is true.
         /// </summary>
         public bool LincolnDouglas_IsTeamConfigShown
         {
@@ -465,7 +448,7 @@ namespace DebateTimer
         /// Team display flag for Public Forum. This is the only property bound to its key, and the
         /// default is true.
         /// </summary>
-        public bool PublicForum_PublicForum_IsTeamConfigShown
+        public bool PublicForum_IsTeamConfigShown
         {
             get
             {

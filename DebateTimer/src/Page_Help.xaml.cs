@@ -21,8 +21,8 @@ namespace DebateTimer
 			activity_Loading.IsVisible = false;
 			webview_Help.IsVisible = true;
 
-			webview_Help.Navigated += Webview_Questions_Navigated;
-			webview_Help.Navigating += Webview_Questions_Navigating;
+			webview_Help.Navigated += Webview_Help_Navigated;
+			webview_Help.Navigating += Webview_Help_Navigating;
 
 			m_webPageNavigateMonitor = new CWebViewNavigateMonitor( webview_Help );
 			m_webPageNavigateMonitor.Event += Callback_navigator_Event;
@@ -81,8 +81,8 @@ namespace DebateTimer
 		{
 			try
 			{
-				double width = Convert.ToDouble( myContext );
-				m_webPageNavigateMonitor.WebView.HeightRequest = width;
+				double height = Convert.ToDouble( myContext );
+				m_webPageNavigateMonitor.WebView.HeightRequest = height;
 			}
 			catch
 			{
@@ -120,7 +120,7 @@ namespace DebateTimer
 		}
 
 
-		private void Webview_Questions_Navigating( object sender, WebNavigatingEventArgs e )
+		private void Webview_Help_Navigating( object sender, WebNavigatingEventArgs e )
 		{
 			// The spinner replaces the web view only while the judge training page loads; the same
 			// URL in the Navigated handler hides it again, so the two strings must stay identical.
@@ -145,7 +145,7 @@ namespace DebateTimer
 			base.OnAppearing();
 		}
 
-		private void Webview_Questions_Navigated( object sender, WebNavigatedEventArgs e )
+		private void Webview_Help_Navigated( object sender, WebNavigatedEventArgs e )
 		{
 			if ( e.NavigationEvent == WebNavigationEvent.NewPage || e.NavigationEvent == WebNavigationEvent.Refresh )
 			{

@@ -13,7 +13,7 @@ namespace DebateTimer
             Tails
         };
 
-        private async void _button_Settings_Clicked(object sender, EventArgs e)
+        private async void _Callback_button_Settings_Clicked(object sender, EventArgs e)
         {
             // An empty navigation stack leaves nothing to compare against, so the settings page is
             // never pushed.

@@ -90,13 +90,13 @@ namespace DebateTimer
 
 			// The visibility of the team config comes from the saved setting at startup. It is
 			// updated again when settings are saved.
-			layout_TeamConfig.IsVisible = CSettings.Settings.PublicForum_PublicForum_IsTeamConfigShown;
+			layout_TeamConfig.IsVisible = CSettings.Settings.PublicForum_IsTeamConfigShown;
 
 			button_Reset.Source = Utilities.LoadImageFromResoure("recycle.png");
 			button_Reset.Clicked += _Callback_button_Reset_Clicked;
 
 			button_Settings.Source = Utilities.LoadImageFromResoure("settings.png");
-			button_Settings.Clicked += _button_Settings_Clicked;
+			button_Settings.Clicked += _Callback_button_Settings_Clicked;
 
 			// The mute icon uses a tap recognizer and passes null for sender and args. Its handler
 			// must not use either.
@@ -380,8 +380,8 @@ namespace DebateTimer
 							}
 
 							CSettings.Settings.PublicForum_AreTimersMutuallyExclusive = castedSender.MutuallyExclusiveTimers;
-							CSettings.Settings.PublicForum_PublicForum_IsTeamConfigShown = castedSender.ShowTeamConfig;
-							layout_TeamConfig.IsVisible = CSettings.Settings.PublicForum_PublicForum_IsTeamConfigShown;
+							CSettings.Settings.PublicForum_IsTeamConfigShown = castedSender.ShowTeamConfig;
+							layout_TeamConfig.IsVisible = CSettings.Settings.PublicForum_IsTeamConfigShown;
 
 							CSettings.Settings.PublicForum_IsTimerResetByLongClick = castedSender.ResetTimerWithLongClick;
 							CSettings.Settings.PublicForum_IsAudioAlertsMuted = castedSender.IsAudioAlertsMuted;

@@ -98,7 +98,7 @@ namespace DebateTimer
 			DurationPrepTime					=	mySettings.PublicForum_DurationPrepTime;
 
 			MutuallyExclusiveTimers				=	mySettings.PublicForum_AreTimersMutuallyExclusive;
-			ShowTeamConfig						=	mySettings.PublicForum_PublicForum_IsTeamConfigShown;
+			ShowTeamConfig						=	mySettings.PublicForum_IsTeamConfigShown;
 			ResetTimerWithLongClick				=	mySettings.PublicForum_IsTimerResetByLongClick;
 			IsAudioAlertsMuted					=	mySettings.PublicForum_IsAudioAlertsMuted;
 			CoinFlipCount						=	mySettings.PublicForum_CoinFlipCount;

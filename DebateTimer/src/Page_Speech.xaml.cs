@@ -175,9 +175,9 @@ namespace DebateTimer
 			_UpdateTimerText(mySpeechProcess.SpeechTime);
 			// The value is used as a width for both buttons so they match; it is at least 150,
 			// e.g. widths 120 and 140 give 150.
-			double heightRequest = Math.Max(Math.Max(button_Speech.Width, button_Prep.Width), 150);
-			button_Speech.WidthRequest = heightRequest;
-			button_Prep.WidthRequest = heightRequest;
+			double widthRequest = Math.Max(Math.Max(button_Speech.Width, button_Prep.Width), 150);
+			button_Speech.WidthRequest = widthRequest;
+			button_Prep.WidthRequest = widthRequest;
 
 			image_HandGestures.IsVisible = CSettings.Settings.Speech_IsHandSignalVisible;
 
