@@ -63,7 +63,7 @@ namespace DebateTimer
             if (myDuration.CompareTo(myMaxValue) > 0) myAdjustedTimer = myMaxValue;
 
             // CAP TO ZERO
-            if (myDuration.TotalSeconds < (double)0) myAdjustedTimer = new TimeSpan(0, 0, 0);
+            if (myDuration.TotalSeconds < 0) myAdjustedTimer = new TimeSpan(0, 0, 0);
 
             // RETURN TIMER ADJUSTED
             return myAdjustedTimer;

@@ -113,7 +113,6 @@ namespace DebateTimer
         // button handlers
         void CButtonFill_Released(object sender, EventArgs e)
         {
-            CDebateTimerButton myButton = (CDebateTimerButton) sender;
             // If Released arrives with no earlier Pressed, the start is DateTime.MinValue and the
             // press counts as VeryLong.
             TimeSpan timeDiff = DateTime.Now.Subtract(m_dateLastPress);

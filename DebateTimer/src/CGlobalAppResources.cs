@@ -26,12 +26,7 @@ namespace DebateTimer
       {
         try
         {
-          object something = await System.Threading.Tasks.Task.Run ( async () =>
-           {
-             object test = await myFunction ( myObject );
-             return test;
-           } );
-          tcs.SetResult ( something );
+          tcs.SetResult ( await System.Threading.Tasks.Task.Run ( () => myFunction ( myObject ) ) );
         }
         catch ( System.Exception ex )
         {

@@ -94,9 +94,6 @@ namespace DebateTimer
         {
             if(myTimer != null && !myTimer.Equals(TimeSpan.Zero))
             {
-                // Get the button:
-                Button myButton = (Button)myTimer.Context;
-
                 if(myNewState == eCTimerState.Running || myNewState == eCTimerState.Paused)
                 {
                     // Want to check if we only are allowed to

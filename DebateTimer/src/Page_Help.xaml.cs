@@ -44,7 +44,7 @@ namespace DebateTimer
 				case eWebViewNavigateMonitorEvent.SetHeight:
 					// _SetHeight converts the value itself and ignores values it cannot convert,
 					// so a malformed height leaves the web view's height unchanged.
-					_SetHeight( (double)e.Context );
+					_SetHeight( e.Context );
 					e.Cancel = true;
 					break;
 				case eWebViewNavigateMonitorEvent.OpenUrl:

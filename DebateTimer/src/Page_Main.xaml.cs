@@ -217,9 +217,6 @@ namespace DebateTimer
                         // slots stay empty, so the joined text keeps the same number of line
                         // breaks and the label height does not jump between updates.
                         string[] lsaToDisplay = new string[4] { "", "", "", "" };
-                        // This cast throws if the timer's Context is not a Button. The value is
-                        // never read afterwards.
-                        var myButton = (Button)myTimer.Context;
                         // Use the days format once the magnitude reaches 24 hours and hours once
                         // it reaches 60 minutes, so a short speech shows only "mm:ss". Math.Abs
                         // keeps the format wide enough for an overrun, since the remaining time

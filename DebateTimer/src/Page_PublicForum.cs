@@ -278,7 +278,7 @@ namespace DebateTimer
 			// 0,1,1,0 the mean is 2/4 = 0.5, so the result is 1. With 3 flips of 0,0,1 the mean is
 			// 1/3 ≈ 0.33, so the result is 0. A count of zero gives 0/0 = NaN, and since NaN < 0.5
 			// is false, that also yields 1.
-			eCoinConfig overallResult = (eCoinConfig)(((Double)randomResults.Sum(x => (long)x) / (Double)randomResults.Length) < 0.5 ? 0 : 1);
+			eCoinConfig overallResult = (eCoinConfig)(((Double)randomResults.Sum(x => (long)x) / randomResults.Length) < 0.5 ? 0 : 1);
 			string messageResult = $"Coin flip result: {overallResult.ToString()}";
 			string messageDetailsLine = $"Details: {messageDetails}";
 			await DisplayAlert(messageResult, messageDetailsLine, "Done");

@@ -129,7 +129,7 @@ namespace DebateTimer
 					if (imageHandGesture != null)
 						image_HandGestures.Source = imageHandGesture;
 					else
-						image_HandGestures.Source = (ImageSource)"";
+						image_HandGestures.Source = "";
 				}
 
 				image_HandGestures.IsVisible = CSettings.Settings.Speech_IsHandSignalVisible;
@@ -139,7 +139,6 @@ namespace DebateTimer
 
 		private async void _Callback_picker_SpeechType_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			CDebatePicker_Speech mySource = (CDebatePicker_Speech)sender;
 			CSpeechDurations newDurations = this.SelectedSpeechDurations;
 
 			// Switching events resets both timers to the new durations before the choice is saved

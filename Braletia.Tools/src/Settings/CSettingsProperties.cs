@@ -181,12 +181,12 @@ namespace Braletia.Tools.Settings
 
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
 		{
-			return ((System.Collections.IEnumerator)m_dictProperties.GetEnumerator());
+			return m_dictProperties.GetEnumerator();
 		}
 
 		System.Collections.Generic.IEnumerator<System.Collections.Generic.KeyValuePair<string, CSettingsProperty>> System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, CSettingsProperty>>.GetEnumerator()
 		{
-			return ((System.Collections.Generic.IEnumerator<System.Collections.Generic.KeyValuePair<string, CSettingsProperty>>)m_dictProperties.GetEnumerator());
+			return m_dictProperties.GetEnumerator();
 		}
 
 		#endregion
