@@ -21,7 +21,7 @@ namespace DebateTimer.Droid
             {
                 // Any non-blank path loads the same help page; myPath is only checked for being
                 // blank, and a blank path returns an empty string.
-                using (StreamReader stream = new StreamReader(MainActivity.Main_Activity.Assets.Open("Help/Help.html")))
+                using (StreamReader stream = new StreamReader(MainActivity.Main_Activity.Assets.Open(Constants._DEFAULT_WEB_HELP_HOME)))
                 {
                     strRet = stream.ReadToEnd();
                 }

@@ -91,9 +91,9 @@ namespace DebateTimer
         /// <summary>
         /// Loaded once for the type and shared by every button.
         /// </summary>
-        public static ImageSource ImageSourcePlay { get; private set; } = Utilities.LoadImageFromResoure("playButton.png");
-        public static ImageSource ImageSourcePause { get; private set; } = Utilities.LoadImageFromResoure("pauseButton.png");
-        public static ImageSource ImageSourceStop { get; private set; } = Utilities.LoadImageFromResoure("stopButton.png");
+        public static ImageSource ImageSourcePlay { get; private set; } = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_PLAY);
+        public static ImageSource ImageSourcePause { get; private set; } = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_PAUSE);
+        public static ImageSource ImageSourceStop { get; private set; } = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_STOP);
         
         // constructor
         public CDebateTimerButton()

@@ -15,8 +15,8 @@ namespace DebateTimer
         protected System.Action<object> m_actionAnimatedButtonClickShort;
         protected System.Action<object> m_actionAnimatedButtonClickLong;
 
-        protected ImageSource m_imagesourceAudio = Utilities.LoadImageFromResoure("audio.png");
-        protected ImageSource m_imagesourceAudioMute = Utilities.LoadImageFromResoure("audioMute.png");
+        protected ImageSource m_imagesourceAudio = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_AUDIO);
+        protected ImageSource m_imagesourceAudioMute = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_AUDIO_MUTE);
 
         /// <summary>
         /// Each timer here is bound to its button through Context.

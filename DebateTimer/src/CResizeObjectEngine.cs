@@ -16,7 +16,7 @@ namespace DebateTimer
       {
         // The page must contain a StackLayout named "layout_ForSizing"; without one the engine is
         // built with no sizing button.
-        m_layoutForSizing = myPage.FindByName<StackLayout> ( "layout_ForSizing" );
+        m_layoutForSizing = myPage.FindByName<StackLayout> ( Constants._DEFAULT_PAGE_RESIZING_LAYOUT_NAME );
         if ( null != m_layoutForSizing )
         {
           m_timerButtonForSizing = new CDebateTimerButton ();

@@ -92,7 +92,7 @@ namespace DebateTimer
 
 		private void _LoadHtml()
 		{
-			string content = DependencyService.Get<IBaseUrl>().GetTextFileContent( "Help/Help.html" );
+			string content = DependencyService.Get<IBaseUrl>().GetTextFileContent( Constants._DEFAULT_WEB_HELP_HOME );
 
 			HtmlWebViewSource src = new HtmlWebViewSource();
 
@@ -105,7 +105,7 @@ namespace DebateTimer
 
 			// The markers are HTML comments, so with no match the help text renders unchanged;
 			// each regex needs whitespace between the dashes and the marker words.
-			content = s_regexAppName.Replace( content, App.IsDemo ? "Speech &amp; Debate Timer <em>Demo</em>" : "Speech &amp; Debate Timer" );
+			content = s_regexAppName.Replace( content, App.IsDemo ? Constants._DEFAULT_APPLICATION_DEMO_NAME_HTML : Constants._DEFAULT_APPLICATION_NAME_HTML );
 			// In the full edition the marker is replaced with an empty string, so no notice
 			// appears.
 			content = s_regexDemoWarning.Replace( content, App.IsDemo ? demoStr : "" );
@@ -123,10 +123,10 @@ namespace DebateTimer
 		private void Webview_Help_Navigating( object sender, WebNavigatingEventArgs e )
 		{
 			// The spinner replaces the web view only while the judge training page loads; the same
-			// URL in the Navigated handler hides it again, so the two strings must stay identical.
+			// URL in the Navigated handler hides it again.
 			if ( e.NavigationEvent == WebNavigationEvent.NewPage || e.NavigationEvent == WebNavigationEvent.Refresh )
 			{
-				if ( e.Url.Equals( "https://www.speechanddebate.org/judge-training/", System.StringComparison.InvariantCultureIgnoreCase ) )
+				if ( e.Url.Equals( Constants._DEFAULT_URL_DEBATE_JUDGING_RESOURCES, System.StringComparison.InvariantCultureIgnoreCase ) )
 				{
 					CGlobalAppResources.RunOnUIThread( () =>
 					{
@@ -149,7 +149,7 @@ namespace DebateTimer
 		{
 			if ( e.NavigationEvent == WebNavigationEvent.NewPage || e.NavigationEvent == WebNavigationEvent.Refresh )
 			{
-				if ( e.Url.Equals( "https://www.speechanddebate.org/judge-training/", System.StringComparison.InvariantCultureIgnoreCase ) )
+				if ( e.Url.Equals( Constants._DEFAULT_URL_DEBATE_JUDGING_RESOURCES, System.StringComparison.InvariantCultureIgnoreCase ) )
 				{
 					CGlobalAppResources.RunOnUIThread( () =>
 					{

@@ -30,21 +30,21 @@ namespace DebateTimer
         private void _Init()
         {
             // Init AC
-            m_debateAffConstructive = new CDebateTeamExchange( "Aff Constructive", 
+            m_debateAffConstructive = new CDebateTeamExchange( Constants._DEFAULT_STRING_NAME_SESSION_LD_A, 
                                                                 CSettings.Settings.LincolnDouglasDuration_AC, 
                                                                 CSettings.Settings.LincolnDouglasDuration_NegCrossOfAff );
             _ConfigureButtonAndTimer( m_debateAffConstructive.Team1, button_ConstructiveAff_Left, m_debateAffConstructive.Name );
             _ConfigureButtonAndTimer( m_debateAffConstructive.Team2, button_ConstructiveAff_Right, m_debateAffConstructive.Name );
 
             // Init NC
-            m_debateNegConstructive = new CDebateTeamExchange( "Neg Constructive",
+            m_debateNegConstructive = new CDebateTeamExchange( Constants._DEFAULT_STRING_NAME_SESSION_LD_B,
                                                                 CSettings.Settings.LincolnDouglasDurationAffCrossOfNeg,
                                                                 CSettings.Settings.LincolnDouglasDuration_NC );
             _ConfigureButtonAndTimer( m_debateNegConstructive.Team1, button_ConstructiveNeg_Left, m_debateNegConstructive.Name );
             _ConfigureButtonAndTimer( m_debateNegConstructive.Team2, button_ConstructiveNeg_Right, m_debateNegConstructive.Name );
 
             // Init rebuttals
-            m_debateRebuttal = new CDebateLincolnDouglasRebuttal( "Rebuttal", 
+            m_debateRebuttal = new CDebateLincolnDouglasRebuttal( Constants._DEFAULT_STRING_NAME_SESSION_LD_C, 
                                                                     CSettings.Settings.LincolnDouglasDuration_1AR,
                                                                     CSettings.Settings.LincolnDouglasDuration_NR,
                                                                     CSettings.Settings.LincolnDouglasDuration_2AR);
@@ -53,7 +53,7 @@ namespace DebateTimer
             _ConfigureButtonAndTimer( m_debateRebuttal.AffRebuttal2, button_Rebuttal_Center, m_debateRebuttal.Name );
 
             // Init PrepTime
-            m_debatePrepTime = new CDebateTeamExchange( "Prep Time",
+            m_debatePrepTime = new CDebateTeamExchange( Constants._DEFAULT_STRING_NAME_SESSION_LD_D,
                                                         CSettings.Settings.LincolnDouglasDuration_Prep );
             // Prep buttons get no category, unlike the speech sections.
             _ConfigureButtonAndTimer( m_debatePrepTime.Team1, button_PrepTimeTeam1 );
@@ -78,14 +78,14 @@ namespace DebateTimer
             layout_TeamConfig.IsVisible = CSettings.Settings.LincolnDouglas_IsTeamConfigShown;
 
             // Config reset button
-            button_Reset.Source = Utilities.LoadImageFromResoure("recycle.png");
+            button_Reset.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_RECYCLE);
             button_Reset.BackgroundColor = Color.Transparent;
             button_Reset.HeightRequest = 25;
             button_Reset.WidthRequest = 25;
             button_Reset.Clicked += _Callback_button_Reset_Clicked;
 
             // Config settings button
-            button_Settings.Source = Utilities.LoadImageFromResoure("settings.png");
+            button_Settings.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_SETTINGS);
             button_Settings.BackgroundColor = Color.Transparent;
             button_Settings.HeightRequest = 25;
             button_Settings.WidthRequest = 25;

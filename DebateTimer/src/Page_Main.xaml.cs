@@ -28,28 +28,28 @@ namespace DebateTimer
         private void _Init()
         {
             // The title tells the demo build apart from the full one.
-            label_Title.Text = App.IsDemo ? "Speech & Debate Timer Demo" : "Speech & Debate Timer";
+            label_Title.Text = App.IsDemo ? Constants._DEFAULT_APPLICATION_DEMO_NAME : Constants._DEFAULT_APPLICATION_NAME;
 
-            button_PublicForum.Source = Utilities.LoadImageFromResoure("debatePublicForum.png");
+            button_PublicForum.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_DEBATE_PUBLIC_FORUM);
             button_PublicForum.Clicked += _Callback_button_PublicForum_Clicked;
             // Tapping anywhere in the layout, including the labels, acts like tapping the button.
             // That call passes a null sender, which is why the click handlers animate the button
             // field instead of the sender.
             layout_PF.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => _Callback_button_PublicForum_Clicked(null, null)) });
 
-            button_LincolnDouglas.Source = Utilities.LoadImageFromResoure("debateLincolnDouglas.png");
+            button_LincolnDouglas.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_DEBATE_LINCOLN_DOUGLAS);
             button_LincolnDouglas.Clicked += _Callback_button_LincolnDouglas_Clicked;
             layout_LD.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => _Callback_button_LincolnDouglas_Clicked(null, null)) });
 
-            button_Speech.Source = Utilities.LoadImageFromResoure("debateSpeech.png");
+            button_Speech.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_DEBATE_SPEECH);
             button_Speech.Clicked += _Callback_button_Speech_Clicked;
             layout_Speech.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => _Callback_button_Speech_Clicked(null, null)) });
 
-            button_EventInfo.Source = Utilities.LoadImageFromResoure("debateQuestion.png");
+            button_EventInfo.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_DEBATE_QUESTIONS);
             button_EventInfo.Clicked += _Callback_button_EventInformation_Clicked;
             button_EventInfo.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => _Callback_button_EventInformation_Clicked(null, null)) });
 
-            button_Questions.Source = Utilities.LoadImageFromResoure("debateQuestion.png");
+            button_Questions.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_DEBATE_QUESTIONS);
             button_Questions.Clicked += _Callback_button_Questions_Clicked;
             layout_Questions.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => _Callback_button_Questions_Clicked(null, null)) });
 
@@ -73,7 +73,7 @@ namespace DebateTimer
 
 
             // Help Menu
-            button_Info.Source = Utilities.LoadImageFromResoure("info.png");
+            button_Info.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_INFO);
             button_Info.Clicked += Button_Help_Clicked;
         }
         #endregion
@@ -103,7 +103,7 @@ namespace DebateTimer
         private async void _Callback_button_EventInformation_Clicked(object sender, EventArgs e)
         {
             await CGlobalAppResources.RunOnUIThread(m_funcAnimatedButtonClick, sender);
-            await _CreateInformationPage("https://www.speechanddebate.org/competition-events/", "Event Information");
+            await _CreateInformationPage(Constants._DEFAULT_URL_DEBATE_EVENT_INFORMATION, "Event Information");
         }
         /// <summary>
         /// One information page is kept per URL and reused on later taps. Its title is set again
@@ -130,7 +130,7 @@ namespace DebateTimer
         private async void _Callback_button_Questions_Clicked(object sender, EventArgs e)
         {
             await CGlobalAppResources.RunOnUIThread(m_funcAnimatedButtonClick, sender);
-            await _CreateInformationPage("https://www.speechanddebate.org/judge-training/", "Judging Resources");
+            await _CreateInformationPage(Constants._DEFAULT_URL_DEBATE_JUDGING_RESOURCES, "Judging Resources");
         }
 
         private async void _Callback_button_LincolnDouglas_Clicked(object sender, EventArgs e)

@@ -27,7 +27,7 @@ namespace DebateTimer
 			_Init()
 		{
 			m_debateConstructive1 = new CDebatePublicForumIteration(
-				"1st Constructive",
+				Constants._DEFAULT_STRING_NAME_SESSION_PF_A,
 				CSettings.Settings.PublicForum_DurationConstructionSpeech,
 				CSettings.Settings.PublicForum_DurationConstructionCrossfire
 			);
@@ -36,7 +36,7 @@ namespace DebateTimer
 			_ConfigureButtonAndTimer(m_debateConstructive1.Crossfire, button_Constructive1_Center, m_debateConstructive1.Name);
 
 			m_debateConstructive2 = new CDebatePublicForumIteration(
-				"2nd Constructive",
+				Constants._DEFAULT_STRING_NAME_SESSION_PF_B,
 				CSettings.Settings.PublicForum_DurationRebuttalSpeech,
 				CSettings.Settings.PublicForum_DurationRebuttalCrossfire
 			);
@@ -45,7 +45,7 @@ namespace DebateTimer
 			_ConfigureButtonAndTimer(m_debateConstructive2.Crossfire, button_Constructive2_Center, m_debateConstructive2.Name);
 
 			m_debateRebuttal = new CDebatePublicForumIteration(
-				"Rebuttal",
+				Constants._DEFAULT_STRING_NAME_SESSION_PF_C,
 				CSettings.Settings.PublicForum_DurationSummarySpeech,
 				CSettings.Settings.PublicForum_DurationSummaryCrossfire
 			);
@@ -54,14 +54,14 @@ namespace DebateTimer
 			_ConfigureButtonAndTimer(m_debateRebuttal.Crossfire, button_Rebuttal_Center, m_debateRebuttal.Name);
 
 			m_debateExchangeFinalFocus = new CDebateTeamExchange(
-				"Final Focus",
+				Constants._DEFAULT_STRING_NAME_SESSION_PF_D,
 				CSettings.Settings.PublicForum_DurationFinalFocusSpeech
 			);
 			_ConfigureButtonAndTimer(m_debateExchangeFinalFocus.Team1, button_FinalFocus_Left, m_debateExchangeFinalFocus.Name);
 			_ConfigureButtonAndTimer(m_debateExchangeFinalFocus.Team2, button_FinalFocus_Right, m_debateExchangeFinalFocus.Name);
 
 			m_debateExchangePrep = new CDebateTeamExchange(
-				"Prep Time",
+				Constants._DEFAULT_STRING_NAME_SESSION_PF_E,
 				CSettings.Settings.PublicForum_DurationPrepTime
 			);
 			_ConfigureButtonAndTimer(m_debateExchangePrep.Team1, button_Prep_Left, m_debateExchangePrep.Name);
@@ -85,17 +85,17 @@ namespace DebateTimer
 			m_debateExchangePrep.Team1.SetNames(Constants._DEFAULT_STRINGS_NAME_SPEAKER_PF_E1);
 			m_debateExchangePrep.Team2.SetNames(Constants._DEFAULT_STRINGS_NAME_SPEAKER_PF_E2);
 
-			button_CoinFlip.Source = Utilities.LoadImageFromResoure("coinFlip.png");
+			button_CoinFlip.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_COIN_FLIP);
 			button_CoinFlip.Clicked += _Callback_button_CoinFlip_Clicked;
 
 			// The visibility of the team config comes from the saved setting at startup. It is
 			// updated again when settings are saved.
 			layout_TeamConfig.IsVisible = CSettings.Settings.PublicForum_IsTeamConfigShown;
 
-			button_Reset.Source = Utilities.LoadImageFromResoure("recycle.png");
+			button_Reset.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_RECYCLE);
 			button_Reset.Clicked += _Callback_button_Reset_Clicked;
 
-			button_Settings.Source = Utilities.LoadImageFromResoure("settings.png");
+			button_Settings.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_SETTINGS);
 			button_Settings.Clicked += _Callback_button_Settings_Clicked;
 
 			// The mute icon uses a tap recognizer and passes null for sender and args. Its handler

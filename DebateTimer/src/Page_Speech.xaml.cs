@@ -32,31 +32,31 @@ namespace DebateTimer
 			// later setting changes do not rebuild it.
 			if (s_dictHandGestureImages == null)
 			{
-				string imageHandGesturesQuarter = CSettings.Settings.Speech_UseHandSignalAlternatives ? "handGesture-Quarter-Alternate.png" : "handGesture-Quarter.png";
+				string imageHandGesturesQuarter = CSettings.Settings.Speech_UseHandSignalAlternatives ? Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_QUARTER_ALTERNATIVE : Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_QUARTER;
 				// Keys are remaining time: positive marks count down to zero, negative marks are
 				// overtime, so -15s reuses the quarter image and -2:00 reuses the two-minute
 				// image.
 				s_dictHandGestureImages = new Dictionary<TimeSpan, ImageSource>
 				{
-					{ new TimeSpan(0,  5,  0), Utilities.LoadImageFromResoure("handGesture-5.png") },
-					{ new TimeSpan(0,  2,  0), Utilities.LoadImageFromResoure("handGesture-2.png") },
-					{ new TimeSpan(0,  1,  0), Utilities.LoadImageFromResoure("handGesture-1.png") },
-					{ new TimeSpan(0,  0, 30), Utilities.LoadImageFromResoure("handGesture-Half.png") },
+					{ new TimeSpan(0,  5,  0), Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_5) },
+					{ new TimeSpan(0,  2,  0), Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_2) },
+					{ new TimeSpan(0,  1,  0), Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_1) },
+					{ new TimeSpan(0,  0, 30), Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_HALF) },
 					{ new TimeSpan(0,  0, 15), Utilities.LoadImageFromResoure(imageHandGesturesQuarter) },
-					{ new TimeSpan(0,  0,  0), Utilities.LoadImageFromResoure("handGesture-Done.png") },
+					{ new TimeSpan(0,  0,  0), Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_DONE) },
 					{ new TimeSpan(0,  0,-15), Utilities.LoadImageFromResoure(imageHandGesturesQuarter) },
-					{ new TimeSpan(0,  0,-30), Utilities.LoadImageFromResoure("handGesture-Half.png") },
-					{ new TimeSpan(0, -1,  0), Utilities.LoadImageFromResoure("handGesture-1.png") },
-					{ new TimeSpan(0, -2,  0), Utilities.LoadImageFromResoure("handGesture-2.png") }
+					{ new TimeSpan(0,  0,-30), Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_HALF) },
+					{ new TimeSpan(0, -1,  0), Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_1) },
+					{ new TimeSpan(0, -2,  0), Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_HAND_GESTURE_2) }
 				};
 			}
 
 			picker_SpeechPicker.SelectedIndexChanged += _Callback_picker_SpeechType_SelectedIndexChanged;
 
-			button_Reset.Source = Utilities.LoadImageFromResoure(@"recycle.png");
+			button_Reset.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_RECYCLE);
 			button_Reset.Clicked += _Callback_button_Reset_Clicked;
 
-			button_Settings.Source = Utilities.LoadImageFromResoure(@"settings.png");
+			button_Settings.Source = Utilities.LoadImageFromResoure(Constants._DEFAULT_GRAPHICS_NAME_SETTINGS);
 			button_Settings.Clicked += _Callback_button_Settings_Clicked;
 
 			image_AudioMute.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => _Callback_button_AudioMute_Clicked(null, null)) });

@@ -19,7 +19,7 @@ namespace DebateTimer
             // The resource name is Namespace.Graphics.file, e.g. "DebateTimer.Graphics.x.png",
             // looked up in the assembly holding CDebateTimerButton.
             myImage = ImageSource.FromResource(
-               string.Format("{0}.{1}.{2}", myDefaultNamespace, "Graphics", myFileName),
+               string.Format("{0}.{1}.{2}", myDefaultNamespace, Constants._DEFAULT_GRAPHICS_PATH_DIR_GRAPHICS, myFileName),
                typeof(CDebateTimerButton).Assembly);
          }
 
